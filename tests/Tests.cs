@@ -1,6 +1,7 @@
 using System;
 using System.Globalization;
 using System.IO;
+using System.Reflection;
 using System.Threading;
 using Xunit;
 
@@ -56,6 +57,51 @@ namespace Tests
 			{
 				Thread.CurrentThread.CurrentUICulture = saved;
 			}
+		}
+
+		[Fact]
+		public void BackupWritesTheBackupFolder()
+		{
+			WriteSource();
+			// A leftover of an earlier run is replaced.
+			string outFolder = Path.Combine(desktop, "Zalnodor Music Editor Database");
+			Directory.CreateDirectory(Path.Combine(outFolder, "DataFiles"));
+			File.WriteAllText(Path.Combine(outFolder, "DataFiles", "zalnodor.db"), "old");
+
+			Assert.Null(new DBBackup.DataBackup().Exec());
+
+			string files = Path.Combine(outFolder, "DataFiles");
+			Assert.Equal(new[] { Path.Combine(outFolder, "DBRestore.exe") }, Directory.GetFiles(outFolder));
+			Assert.Equal(File.ReadAllBytes(typeof(DBRestore.SubDelegate).Assembly.Location), File.ReadAllBytes(Path.Combine(outFolder, "DBRestore.exe")));
+			Assert.Equal(new byte[] { 1, 2, 3 }, File.ReadAllBytes(Path.Combine(files, "zalnodor.db")));
+			Assert.Equal(DBBackup.Properties.Resources.System_Data_SQLite, File.ReadAllBytes(Path.Combine(files, "System.Data.SQLite.dll")));
+			Assert.Equal("System.Data.SQLite", AssemblyName.GetAssemblyName(Path.Combine(files, "System.Data.SQLite.dll")).Name);
+			string xml = File.ReadAllText(Path.Combine(files, "folders.xml"));
+			Assert.Contains("<Folder type=\"LocalApplicationData\">" + data + "</Folder>", xml);
+			Assert.Contains("<Folder type=\"Desktop\">" + desktop + "</Folder>", xml);
+			// Only the files directly inside KmeCrossFade are copied.
+			Assert.Equal(new[] { "a.kcf", "b.kcf" }, Array.ConvertAll(Directory.GetFileSystemEntries(Path.Combine(files, "KmeCrossFade")), Path.GetFileName));
+			Assert.Equal("b", File.ReadAllText(Path.Combine(files, "KmeCrossFade", "b.kcf")));
+		}
+
+		// Creating the window late makes the worker, which ends at once here, reach the form
+		// before its handle exists unless Exec creates it first.
+		private class SlowFormProgress : DBBackup.FormProgress
+		{
+			protected override void CreateHandle()
+			{
+				Thread.Sleep(500);
+				base.CreateHandle();
+			}
+		}
+
+		[Fact]
+		public void BackupWithoutSourceFolderReturnsMessageAndWritesNothing()
+		{
+			DBBackup.DataBackup app = new DBBackup.DataBackup();
+			typeof(DBBackup.DataBackup).GetField("f", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(app, new SlowFormProgress());
+			Assert.NotNull(app.Exec());
+			Assert.Empty(Directory.GetFileSystemEntries(desktop));
 		}
 
 		[Fact]

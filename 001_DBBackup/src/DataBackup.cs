@@ -29,6 +29,9 @@ namespace DBBackup
 			// When Backup returns, Completed closes the form, which is what lets Application.Run
 			// return.
 			BackupDelegate d = new BackupDelegate(this.Backup);
+			// Backup's SetProgress and Completed's BeginInvoke need the form's handle, so it is
+			// created before the worker starts.
+			IntPtr handle = f.Handle;
 			//返り値：IAsyncResult(非同期処理が終了したときに呼ばれるかのObject)
 			//引数：AsyncCallback（非同期操作が終了したときに呼ばれるデリゲート）
 			IAsyncResult res = d.BeginInvoke(new AsyncCallback(Completed), d);
@@ -56,8 +59,6 @@ namespace DBBackup
 		{
 			try
 			{
-				Application.EnableVisualStyles();
-				Application.SetCompatibleTextRenderingDefault(false);
 				// バックアップ元のディレクトリ
 				string fromFolder = Path.Combine(
 					Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData),
