@@ -80,7 +80,9 @@ namespace Tests
 			Assert.Contains("<Folder type=\"LocalApplicationData\">" + data + "</Folder>", xml);
 			Assert.Contains("<Folder type=\"Desktop\">" + desktop + "</Folder>", xml);
 			// Only the files directly inside KmeCrossFade are copied.
-			Assert.Equal(new[] { "a.kcf", "b.kcf" }, Array.ConvertAll(Directory.GetFileSystemEntries(Path.Combine(files, "KmeCrossFade")), Path.GetFileName));
+			string[] presets = Array.ConvertAll(Directory.GetFileSystemEntries(Path.Combine(files, "KmeCrossFade")), Path.GetFileName);
+			Array.Sort(presets);
+			Assert.Equal(new[] { "a.kcf", "b.kcf" }, presets);
 			Assert.Equal("b", File.ReadAllText(Path.Combine(files, "KmeCrossFade", "b.kcf")));
 		}
 
