@@ -59,6 +59,24 @@ namespace Tests
 			}
 		}
 
+		// Creating the window late makes the worker reach the form (SetProgress, or Completed when
+		// it ends at once) before its handle exists unless Exec creates it first.
+		private class SlowFormProgress : DBBackup.FormProgress
+		{
+			protected override void CreateHandle()
+			{
+				Thread.Sleep(500);
+				base.CreateHandle();
+			}
+		}
+
+		private static DBBackup.DataBackup NewBackup()
+		{
+			DBBackup.DataBackup app = new DBBackup.DataBackup();
+			typeof(DBBackup.DataBackup).GetField("f", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(app, new SlowFormProgress());
+			return app;
+		}
+
 		[Fact]
 		public void BackupWritesTheBackupFolder()
 		{
@@ -68,7 +86,7 @@ namespace Tests
 			Directory.CreateDirectory(Path.Combine(outFolder, "DataFiles"));
 			File.WriteAllText(Path.Combine(outFolder, "DataFiles", "zalnodor.db"), "old");
 
-			Assert.Null(new DBBackup.DataBackup().Exec());
+			Assert.Null(NewBackup().Exec());
 
 			string files = Path.Combine(outFolder, "DataFiles");
 			Assert.Equal(new[] { Path.Combine(outFolder, "DBRestore.exe") }, Directory.GetFiles(outFolder));
@@ -86,23 +104,10 @@ namespace Tests
 			Assert.Equal("b", File.ReadAllText(Path.Combine(files, "KmeCrossFade", "b.kcf")));
 		}
 
-		// Creating the window late makes the worker, which ends at once here, reach the form
-		// before its handle exists unless Exec creates it first.
-		private class SlowFormProgress : DBBackup.FormProgress
-		{
-			protected override void CreateHandle()
-			{
-				Thread.Sleep(500);
-				base.CreateHandle();
-			}
-		}
-
 		[Fact]
 		public void BackupWithoutSourceFolderReturnsMessageAndWritesNothing()
 		{
-			DBBackup.DataBackup app = new DBBackup.DataBackup();
-			typeof(DBBackup.DataBackup).GetField("f", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(app, new SlowFormProgress());
-			Assert.NotNull(app.Exec());
+			Assert.NotNull(NewBackup().Exec());
 			Assert.Empty(Directory.GetFileSystemEntries(desktop));
 		}
 

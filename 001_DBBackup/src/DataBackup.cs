@@ -2,6 +2,7 @@ namespace DBBackup
 {
     using System;
     using System.IO;
+    using System.Security;
     using System.Windows.Forms;
     using System.Xml;
     using DBBackup.Properties;
@@ -130,10 +131,10 @@ namespace DBBackup
 					+ "    <Folder type='MyMusic'>{2}</Folder>\r\n"
 					+ "    <Folder type='Personal'>{3}</Folder>\r\n"
 					+ "</Folders>"
-				, Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData)
-				, Environment.GetFolderPath(Environment.SpecialFolder.Desktop)
-				, Environment.GetFolderPath(Environment.SpecialFolder.MyMusic)
-				, Environment.GetFolderPath(Environment.SpecialFolder.Personal)
+				, SecurityElement.Escape(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData))
+				, SecurityElement.Escape(Environment.GetFolderPath(Environment.SpecialFolder.Desktop))
+				, SecurityElement.Escape(Environment.GetFolderPath(Environment.SpecialFolder.MyMusic))
+				, SecurityElement.Escape(Environment.GetFolderPath(Environment.SpecialFolder.Personal))
 				));
 				xml.Save(outputPath);
 				f.SetProgress(60);
