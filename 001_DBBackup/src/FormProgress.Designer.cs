@@ -60,7 +60,7 @@ namespace DBBackup
 			this.Text = "DBBackup";
 			this.TopMost = true;
 			this.UseWaitCursor = true;
-			this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.FromProgress_FormClosing);
+			this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.FormProgress_FormClosing);
 			this.ResumeLayout(false);
 			this.PerformLayout();
 		}

@@ -19,11 +19,11 @@ namespace DBBackup
 		{
 			// Close() called from code also reports CloseReason.UserClosing, so the handler must
 			// be removed first or this close would be cancelled too.
-			this.FormClosing -= new System.Windows.Forms.FormClosingEventHandler(FromProgress_FormClosing);
+			this.FormClosing -= new System.Windows.Forms.FormClosingEventHandler(FormProgress_FormClosing);
 			this.Close();
 		}
 
-		private void FromProgress_FormClosing(Object sender, System.Windows.Forms.FormClosingEventArgs e)
+		private void FormProgress_FormClosing(Object sender, System.Windows.Forms.FormClosingEventArgs e)
 		{
 			// Stops the user from closing the window while the backup is still running.
 			if (e.CloseReason == CloseReason.UserClosing)
